@@ -1,0 +1,12 @@
+namespace MonoRogue
+{
+	class MainClass
+	{
+		static void Main(string[] args)
+		{
+			Game.Initiallize(new ConsoleDraw(), new ConsoleInput());
+			Game.NewGame();
+		}
+
+	}
+}

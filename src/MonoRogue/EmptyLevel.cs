@@ -1,0 +1,14 @@
+namespace MonoRogue
+{
+	class EmptyLevel : Level
+	{
+		public EmptyLevel(int depth)
+			: base(depth)
+		{
+		}
+
+		protected override void CreateLevel()
+		{	
+		}
+	}
+}
