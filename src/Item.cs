@@ -27,7 +27,7 @@ namespace MonoRogue
             } 
             this._data[ItemStatus.Stacks] = -1;
             this._data[ItemStatus.BUCState] = (int)BUCState.UnCursed;
-            this._data[ItemStatus.Identified] = (int)IdentState.Nothing;
+            this._data[ItemStatus.Identified] = (int)IdentState.UnIdentified;
             this.ItemEgo = String.Empty;
 
             this.Property = property;
@@ -402,7 +402,7 @@ namespace MonoRogue
             }
             if(this.Cursed){
                 Game.SendMessage("The curse prevent " + user.ShowName + "'s shoot!",true);
-                if(this.IdentState == IdentState.Nothing){
+                if(this.IdentState == IdentState.UnIdentified){
                     this.Ident_BUC();
                 }
                 return false;
@@ -526,10 +526,10 @@ namespace MonoRogue
             {
                 return;
             }
-            this._data[ItemStatus.Fire] += 1;
-            this._data[ItemStatus.Acid] += 1;
-            this._data[ItemStatus.Cold] += 1;
-            this._data[ItemStatus.Electricity] += 1;
+            this._data[ItemStatus.ProtectFire] += 1;
+            this._data[ItemStatus.ProtectAcid] += 1;
+            this._data[ItemStatus.ProtectCold] += 1;
+            this._data[ItemStatus.ProtectElec] += 1;
         }
 
         public void DamagedByElement()
@@ -640,7 +640,7 @@ namespace MonoRogue
 
         public void Identify()
         {
-            this._data[ItemStatus.Identified] = (int)IdentState.All;
+            this._data[ItemStatus.Identified] = (int)IdentState.Identified;
             this.SetName();
         }
 
@@ -648,7 +648,7 @@ namespace MonoRogue
         {
             get
             {
-                return ((this._data[ItemStatus.Identified]&(int)IdentState.BUC)==(int)IdentState.BUC);
+                return ((this._data[ItemStatus.Identified]&(int)IdentState.BUC_Known)==(int)IdentState.BUC_Known);
             }
         }
 
@@ -656,7 +656,7 @@ namespace MonoRogue
         {
             get
             {
-                return ((this._data[ItemStatus.Identified]&(int)IdentState.Ego)==(int)IdentState.Ego);
+                return ((this._data[ItemStatus.Identified]&(int)IdentState.Ego_Known)==(int)IdentState.Ego_Known);
             }
         }
 
@@ -664,7 +664,7 @@ namespace MonoRogue
         {
             get
             {
-                return ((this._data[ItemStatus.Identified]&(int)IdentState.Value)==(int)IdentState.Value);
+                return ((this._data[ItemStatus.Identified]&(int)IdentState.Value_Known)==(int)IdentState.Value_Known);
             }
         }
 
@@ -672,23 +672,23 @@ namespace MonoRogue
         {
             get
             {
-                return ((this._data[ItemStatus.Identified]&(int)IdentState.All)==(int)IdentState.All);
+                return ((this._data[ItemStatus.Identified]&(int)IdentState.Identified)==(int)IdentState.Identified);
             }
         }
 
         public void Ident_BUC()
         {
-            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.BUC;
+            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.BUC_Known;
             this.SetName();
         }
         public void Ident_Ego()
         {
-            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Ego;
+            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Ego_Known;
             this.SetName();
         }
         public void Idnet_Value()
         {
-            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Value;
+            this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Value_Known;
             this.SetName();
         }
 
@@ -890,19 +890,19 @@ namespace MonoRogue
             ret.Itemtype = ItemType.Armors;
             if(ret.BaseItemName == "dragon scale"){
                 ret._data[ItemStatus.BaseItem] += 1;
-                ret._data[ItemStatus.Electricity] += 1;
-                ret._data[ItemStatus.Fire] += 1;
-                ret._data[ItemStatus.Acid] += 1;
-                ret._data[ItemStatus.Cold] += 1;
-                ret._data[ItemStatus.Poison] += 1;
+                ret._data[ItemStatus.ProtectElec] += 1;
+                ret._data[ItemStatus.ProtectFire] += 1;
+                ret._data[ItemStatus.ProtectAcid] += 1;
+                ret._data[ItemStatus.ProtectCold] += 1;
+                ret._data[ItemStatus.ProtectPoison] += 1;
             }
             if(ret.BaseItemName == "dragon scale mail"){
                 ret._data[ItemStatus.BaseItem] += 1;
-                ret._data[ItemStatus.Electricity] += 1;
-                ret._data[ItemStatus.Fire] += 1;
-                ret._data[ItemStatus.Acid] += 1;
-                ret._data[ItemStatus.Cold] += 1;
-                ret._data[ItemStatus.Poison] += 1;
+                ret._data[ItemStatus.ProtectElec] += 1;
+                ret._data[ItemStatus.ProtectFire] += 1;
+                ret._data[ItemStatus.ProtectAcid] += 1;
+                ret._data[ItemStatus.ProtectCold] += 1;
+                ret._data[ItemStatus.ProtectPoison] += 1;
             }
 
             ret.SetName();

@@ -4,7 +4,10 @@ namespace MonoRogue
 	{
 		static void Main(string[] args)
 		{
-			Game.Initiallize(new ConsoleDraw(), new ConsoleInput());
+			if (System.Type.GetType("Mono.Runtime") != null)
+				Game.Initiallize(new ConsoleDraw(), new ConsoleInput2());
+			else
+				Game.Initiallize(new ConsoleDraw(), new ConsoleInput());
 			Game.NewGame();
 		}
 

@@ -26,7 +26,7 @@ namespace MonoRogue
             {
                 var list = new Dictionary<ScrollName, ScrollData>();
 
-                list.Add(ScrollName.AggravateMonster,
+                list.Add(ScrollName.ScrollOfAggravateMonster,
                     new ScrollData()
                     {
                         Rare = 3,
@@ -48,7 +48,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.CreateMonster,
+                list.Add(ScrollName.ScrollOfCreateMonster,
                     new ScrollData()
                     {
                         Rare = 5,
@@ -82,7 +82,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.EnchantArmour,
+                list.Add(ScrollName.ScrollOfEnchantArmour,
                     new ScrollData()
                     {
                         Rare = 8,
@@ -124,7 +124,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.EnchantWeapon,
+                list.Add(ScrollName.ScrollOfEnchantWeapon,
                     new ScrollData()
                     {
                         Rare = 10,
@@ -166,7 +166,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.HoldMonster,
+                list.Add(ScrollName.ScrollOfSleepMonster,
                     new ScrollData()
                     {
                         Rare = 3,
@@ -195,7 +195,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.FoodDetection,
+                list.Add(ScrollName.ScrollOfFoodDetection,
                     new ScrollData()
                     {
                         Rare = 2,
@@ -222,7 +222,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Genocide,
+                list.Add(ScrollName.ScrollOfGenocide,
                     new ScrollData()
                     {
                         Rare = 0,
@@ -234,7 +234,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.GoldDetection,
+                list.Add(ScrollName.ScrollOfGoldDetction,
                     new ScrollData()
                     {
                         Rare = 2,
@@ -261,7 +261,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Identify,
+                list.Add(ScrollName.ScrollOfIdentify,
                     new ScrollData()
                     {
                         Rare = 27,
@@ -317,7 +317,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Light,
+                list.Add(ScrollName.ScrollOfLight,
                     new ScrollData()
                     {
                         Rare = 0,
@@ -329,7 +329,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.MagicMapping,
+                list.Add(ScrollName.ScrollOfMagicMapping,
                     new ScrollData()
                     {
                         Rare = 5,
@@ -357,7 +357,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Nothing,
+                list.Add(ScrollName.ScrollOfNothing,
                     new ScrollData()
                     {
                         Rare = 1,
@@ -369,7 +369,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.PanicMonster,
+                list.Add(ScrollName.ScrollOfPanicMonster,
                     new ScrollData()
                     {
                         Rare = 8,
@@ -397,7 +397,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.ProtectArmor,
+                list.Add(ScrollName.ScrollOfProtectArmor,
                     new ScrollData()
                     {
                         Rare = 2,
@@ -439,7 +439,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.RemoveCurse,
+                list.Add(ScrollName.ScrollOfRemoveCurse,
                     new ScrollData()
                     {
                         Rare = 8,
@@ -472,7 +472,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Scare,
+                list.Add(ScrollName.ScrollOfCauseFear,
                     new ScrollData()
                     {
                         Rare = 4,
@@ -501,7 +501,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Sleep,
+                list.Add(ScrollName.ScrollOfSleep,
                     new ScrollData()
                     {
                         Rare = 5,
@@ -516,7 +516,7 @@ namespace MonoRogue
                     }
                 );
 
-                list.Add(ScrollName.Teleport,
+                list.Add(ScrollName.ScrollOfTeleportation,
                     new ScrollData()
                     {
                         Rare = 7,

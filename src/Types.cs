@@ -173,7 +173,7 @@ namespace MonoRogue
 		ProtectFire,ProtectAcid,ProtectElec,ProtectCold,ProtectPoison,ResFire,ResAcid,ResElec,ResCold,ResPoison,Levitation,SeeInvisible,SustainAbility,
 		Regeneration,RandomTeleport, ArmourClassBase,ArmourClassBonus,DodgingBase, DodgingBonus,HitBase, HitBonus, DiceNum,DiceSide,DamageBonus, HandsInfo,EquipType,Throwable,Ranged,Ammo,Identified,BUCState,
 		StrBonus,IntBonus,WizBonus,DexBonus,ConBonus,ChrBonus,
-		SpeedBonus,Weight,Stacks,Charge,UseTurn,Calorie
+		SpeedBonus,Weight,Stacks,Charge,UseTurn,Calorie,BaseItem
 	}
 	[Flags]
 	public enum ItemType
@@ -205,6 +205,14 @@ namespace MonoRogue
 	public enum HandsInfo
 	{
 		OneHand, TwoHand, Half, None
+	}
+	public enum Answer
+	{
+		No, Yes
+	}
+	public enum Priority
+	{
+		ItemNormal
 	}
 	public enum WallChar
 	{

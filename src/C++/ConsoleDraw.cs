@@ -253,7 +253,6 @@ namespace MonoRogue
             {
                 if (!isPlayer)
                 {
-                    Game.InputChar();
                     Message += " -more-";
                 }
             }
@@ -270,11 +269,8 @@ namespace MonoRogue
             Console.SetCursorPosition(0, 0);
             Console.Write(Message);
 
-            if (MessageQueue.Count != 0)
-            {
-                if (isPlayer)
-                    Game.InputChar();
-            }
+            if (Message.EndsWith(" -more-"))
+                Game.InputChar();
 
             if (MessageQueue.Count != 0)
                 ShowMessage();

@@ -29,6 +29,26 @@ namespace MonoRogue
 					return new ConsoleKeyInfo(',', ConsoleKey.OemComma, false, false, false);
 				case 46:
 					return new ConsoleKeyInfo('.', ConsoleKey.OemPeriod, false, false, false);
+				case 48:
+					return new ConsoleKeyInfo('0', ConsoleKey.D0, false, false, false);
+				case 49:
+					return new ConsoleKeyInfo('1', ConsoleKey.D1, false, false, false);
+				case 50:
+					return new ConsoleKeyInfo('2', ConsoleKey.D2, false, false, false);
+				case 51:
+					return new ConsoleKeyInfo('3', ConsoleKey.D3, false, false, false);
+				case 52:
+					return new ConsoleKeyInfo('4', ConsoleKey.D4, false, false, false);
+				case 53:
+					return new ConsoleKeyInfo('5', ConsoleKey.D5, false, false, false);
+				case 54:
+					return new ConsoleKeyInfo('6', ConsoleKey.D6, false, false, false);
+				case 55:
+					return new ConsoleKeyInfo('7', ConsoleKey.D7, false, false, false);
+				case 56:
+					return new ConsoleKeyInfo('8', ConsoleKey.D8, false, false, false);
+				case 57:
+					return new ConsoleKeyInfo('9', ConsoleKey.D9, false, false, false);
 				case 60:
 					return new ConsoleKeyInfo('<', ConsoleKey.OemComma, true, false, false);
 				case 62:

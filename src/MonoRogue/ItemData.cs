@@ -517,7 +517,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Dagger_Silver, new WeaponData()
+                list.Add(WeaponName.SilverDagger, new WeaponData()
                 {
                     Name = "silver dagger",
                     DiceNum = 1,
@@ -561,7 +561,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Sabre_Steel, new WeaponData()
+                list.Add(WeaponName.Saber, new WeaponData()
                 {
                     Name = "saber",
                     DiceNum = 1,
@@ -575,7 +575,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Sabre_Silver, new WeaponData()
+                list.Add(WeaponName.SilverSaber, new WeaponData()
                 {
                     Name = "silver saber",
                     DiceNum = 1,
@@ -589,7 +589,7 @@ namespace MonoRogue
                     Material = Material.Silver
                 });
 
-                list.Add(WeaponName.Broad, new WeaponData()
+                list.Add(WeaponName.BroadSword, new WeaponData()
                 {
                     Name = "broad sword",
                     DiceNum = 2,
@@ -603,7 +603,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Long, new WeaponData()
+                list.Add(WeaponName.LongSword, new WeaponData()
                 {
                     Name = "long sword",
                     DiceNum = 2,
@@ -645,7 +645,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Great_Sword, new WeaponData()
+                list.Add(WeaponName.GreatSword, new WeaponData()
                 {
                     Name = "great sword",
                     DiceNum = 3,
@@ -659,7 +659,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Axe, new WeaponData()
+                list.Add(WeaponName.HandAxe, new WeaponData()
                 {
                     Name = "hand axe",
                     DiceNum = 1,
@@ -674,7 +674,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Silver_Axe, new WeaponData()
+                list.Add(WeaponName.SilverAxe, new WeaponData()
                 {
                     Name = "silver axe",
                     DiceNum = 1,
@@ -689,7 +689,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Golden_Axe, new WeaponData()
+                list.Add(WeaponName.GoldenAxe, new WeaponData()
                 {
                     Name = "golden axe",
                     DiceNum = 1,
@@ -704,7 +704,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Battle_Axe, new WeaponData()
+                list.Add(WeaponName.BattleAxe, new WeaponData()
                 {
                     Name = "battle axe",
                     DiceNum = 2,
@@ -718,7 +718,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Pick_Axe, new WeaponData()
+                list.Add(WeaponName.PickAxe, new WeaponData()
                 {
                     Name = "pick axe",
                     DiceNum = 1,
@@ -761,7 +761,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Giant_Club, new WeaponData()
+                list.Add(WeaponName.GiantClub, new WeaponData()
                 {
                     Name = "giant club",
                     DiceNum = 2,
@@ -789,7 +789,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Morning_Star, new WeaponData()
+                list.Add(WeaponName.MorningStar, new WeaponData()
                 {
                     Name = "morning star",
                     DiceNum = 2,
@@ -817,7 +817,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.War_Hammer, new WeaponData()
+                list.Add(WeaponName.WarHammer, new WeaponData()
                 {
                     Name = "war hammer",
                     DiceNum = 3,
@@ -831,7 +831,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
                 
-                list.Add(WeaponName.Quarter_Staff, new WeaponData()
+                list.Add(WeaponName.Quarterstaff, new WeaponData()
                 {
                     Name = "quarter staff",
                     DiceNum = 1,
@@ -873,7 +873,7 @@ namespace MonoRogue
                     Material = Material.Steel
                 });
 
-                list.Add(WeaponName.Bardich, new WeaponData()
+                list.Add(WeaponName.Bardiche, new WeaponData()
                 {
                     Name = "bardich",
                     DiceNum = 3,
@@ -946,7 +946,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Long_Bow, new WeaponData()
+                list.Add(WeaponName.Bow, new WeaponData()
                 {
                     Name = "bow",
                     DiceNum = 0,
@@ -977,7 +977,7 @@ namespace MonoRogue
                     Ammo = true
                 });
 
-                list.Add(WeaponName.Arrow_Silver, new WeaponData()
+                list.Add(WeaponName.SilverArrow, new WeaponData()
                 {
                     Name = "silver arrow",
                     DiceNum = 1,
@@ -993,7 +993,7 @@ namespace MonoRogue
                     Ammo = true
                 });
 
-                list.Add(WeaponName.Crossbow, new WeaponData()
+                list.Add(WeaponName.CrossBow, new WeaponData()
                 {
                     Name = "crossbow",
                     DiceNum = 0,
@@ -1072,7 +1072,7 @@ namespace MonoRogue
                     Throwable = true
                 });
 
-                list.Add(WeaponName.Unique_Unicorn_Horn, new WeaponData()
+                list.Add(WeaponName.UnicornHorn, new WeaponData()
                 {
                     Name = "unicorn horn",
                     DiceNum = 1,

@@ -23,7 +23,7 @@ namespace MonoRogue
 		public static Dictionary<AmuletName, AmuletData> List {
 			get {
 				var d = new Dictionary<AmuletName, AmuletData>();
-				d.Add(AmuletName.AmuletOfAcid, new AmuletData() { Name = "amulet of acid resistance" , Color = ConsoleColor.Yellow, Material = Material.Steel, Weight = 10});
+				d.Add(AmuletName.AmuletOfAcidResistance, new AmuletData() { Name = "amulet of acid resistance" , Color = ConsoleColor.Yellow, Material = Material.Steel, Weight = 10});
 				d.Add(AmuletName.AmuletOfYender, new AmuletData() { Name = "amulet of Yender", Color = ConsoleColor.Yellow, Material = Material.Silver, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Calorie } ), Weight = 10 });
 				return d;
 			}

@@ -38,12 +38,12 @@ namespace MonoRogue
 				d.Add(ArmourName.BandedMail, new ArmourData() { Name = "banded mail", BaseAC = 7, EVpena = 5, Color = ConsoleColor.DarkGreen, Material = Material.Steel, Slot = Slot.BodyArmour, Weight = 500 });
 				d.Add(ArmourName.SplintMail, new ArmourData() { Name = "splint mail", BaseAC = 8, EVpena = 5, Color = ConsoleColor.DarkGreen, Material = Material.Steel, Slot = Slot.BodyArmour, Weight = 550 });
 				d.Add(ArmourName.PlateMail, new ArmourData() { Name = "plate mail", BaseAC = 10, EVpena = 6, Color = ConsoleColor.DarkGreen, Material = Material.Steel, Slot = Slot.BodyArmour, Weight = 650 });
-				d.Add(ArmourName.CrystalPlateArmour, new ArmourData() { Name = "crystal plate mail", BaseAC = 14, EVpena = 8, Color = ConsoleColor.White, Material = Material.Crystal, Slot = Slot.BodyArmour, Weight = 1200 });
+				d.Add(ArmourName.CrystalPlateMail, new ArmourData() { Name = "crystal plate mail", BaseAC = 14, EVpena = 8, Color = ConsoleColor.White, Material = Material.Crystal, Slot = Slot.BodyArmour, Weight = 1200 });
 
 				d.Add(ArmourName.TrollHide, new ArmourData() { Name = "troll hide", BaseAC = 1, EVpena = 3, Color = ConsoleColor.DarkYellow, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 220 });
 				d.Add(ArmourName.TrollLeatherArmour, new ArmourData() { Name = "troll leather armour", BaseAC = 4, EVpena = 1, Color = ConsoleColor.DarkYellow, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 220 });
-				d.Add(ArmourName.DragonHide, new ArmourData() { Name = "dragon scale", BaseAC = 5, EVpena = 10, Color = ConsoleColor.DarkGreen, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 1100 });
-				d.Add(ArmourName.DragonScaleMail, new ArmourData() { Name = "dragon scale mail", BaseAC = 13, EVpena = 5, Color = ConsoleColor.DarkGreen, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 1100 });
+				d.Add(ArmourName.DragonScale, new ArmourData() { Name = "dragon scale", BaseAC = 5, EVpena = 10, Color = ConsoleColor.DarkGreen, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 1100 });
+				d.Add(ArmourName.DragonArmour, new ArmourData() { Name = "dragon scale mail", BaseAC = 13, EVpena = 5, Color = ConsoleColor.DarkGreen, Material = Material.Leather, Slot = Slot.BodyArmour, Weight = 1100 });
 				
 				d.Add(ArmourName.Cloak, new ArmourData() { Name = "cloak", BaseAC = 1, Color = ConsoleColor.DarkGreen, Material = Material.Cloth, Slot = Slot.Cloak, Weight = 40 });
 				d.Add(ArmourName.Gloves, new ArmourData() { Name = "gloves", BaseAC = 1, Color = ConsoleColor.DarkGreen, Material = Material.Leather, Slot = Slot.Gloves, Weight = 20 });

@@ -31,7 +31,7 @@ namespace MonoRogue
 				d.Add(FoodName.MeatRation, new FoodData() { Name = "meat ration" , Calorie = 5000, Material = Material.Meat, Color = ConsoleColor.DarkYellow, TakeTurn = 3, Weight = 80 });
 				d.Add(FoodName.BreadRation, new FoodData() { Name = "bread ration", Calorie = 4400, Material = Material.Bread, Color = ConsoleColor.DarkYellow, TakeTurn = 3, Weight = 80 });
 				d.Add(FoodName.Sausage, new FoodData() { Name = "sausage", Calorie = 900, Material = Material.Meat, Color = ConsoleColor.DarkYellow, Weight = 20 });
-				d.Add(FoodName.Cucumber, new FoodData() { Name = "snozzcumber", Calorie = 1000, Material = Material.Vegetable, Color = ConsoleColor.DarkGreen, Weight = 20 });
+				d.Add(FoodName.Snozzcumber, new FoodData() { Name = "snozzcumber", Calorie = 1000, Material = Material.Vegetable, Color = ConsoleColor.DarkGreen, Weight = 20 });
 				d.Add(FoodName.Banana, new FoodData() { Name = "banana", Calorie = 1000, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 20 });
 				d.Add(FoodName.Lemon, new FoodData() { Name = "lemon", Calorie = 1000, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 20 });
 				d.Add(FoodName.Apple, new FoodData() { Name = "apple", Calorie = 700, Material = Material.Vegetable, Color = ConsoleColor.Red, Weight = 20 });
@@ -40,7 +40,7 @@ namespace MonoRogue
 				d.Add(FoodName.Apricot, new FoodData() { Name = "apricot", Calorie = 700, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 15 });
 				d.Add(FoodName.Rambutan, new FoodData() { Name = "rambutan", Calorie = 600, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 10 });
 				d.Add(FoodName.Lychee, new FoodData() { Name = "lychee", Calorie = 600, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 10 });
-				d.Add(FoodName.Strawberry, new FoodData() { Name = "starwberry", Calorie = 200, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, MaxNum = 10, Weight = 5 });
+				d.Add(FoodName.Starwberry, new FoodData() { Name = "starwberry", Calorie = 200, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, MaxNum = 10, Weight = 5 });
 				d.Add(FoodName.Grape, new FoodData() { Name = "grape", Calorie = 100, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, MaxNum = 12, Weight = 2 });
 				d.Add(FoodName.Sultana, new FoodData() { Name = "sultana", Calorie = 70, Material = Material.Vegetable, Color = ConsoleColor.DarkYellow, Weight = 1, MaxNum = 20 });
 				d.Add(FoodName.SlimeMold, new FoodData() { Name = "slime mold", Calorie = 1000, Material = Material.Vegetable, Color = ConsoleColor.DarkGreen, TakeTurn = 1, Weight = 20, MaxNum = 1 });

@@ -52,21 +52,21 @@ namespace MonoRogue
 		public static Dictionary<RingName, RingData> List {
 			get {
 				var d = new Dictionary<RingName, RingData>();
-				d.Add(RingName.RingOfPoison, new RingData() { Name = "ring of poison resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResPoison }) });
-				d.Add(RingName.RingOfFire, new RingData() { Name = "ring of fire resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResFire }) });
-				d.Add(RingName.RingOfCold, new RingData() { Name = "ring of cold resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResCold }) });
+				d.Add(RingName.RingOfPoisonResistance, new RingData() { Name = "ring of poison resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResPoison }) });
+				d.Add(RingName.RingOfFireResistance, new RingData() { Name = "ring of fire resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResFire }) });
+				d.Add(RingName.RingOfColdResistance, new RingData() { Name = "ring of cold resistance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ResCold }) });
 				d.Add(RingName.RingOfSeeInvisible, new RingData() { Name = "ring of see invisible", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.SeeInvisible }) });
-				d.Add(RingName.RingOfCon, new RingData() { Name = "ring of constitution", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ConBonus }) });
-				d.Add(RingName.RingOfSustenance, new RingData() { Name = "ring of sustance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Calorie }) });
-				d.Add(RingName.RingOfDex, new RingData() { Name = "ring of dexterity", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.DexBonus }) });
+				d.Add(RingName.RingOfConstitution, new RingData() { Name = "ring of constitution", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ConBonus }) });
+				d.Add(RingName.RingOfSustaince, new RingData() { Name = "ring of sustance", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Calorie }) });
+				d.Add(RingName.RingOfDexterity, new RingData() { Name = "ring of dexterity", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.DexBonus }) });
 				d.Add(RingName.RingOfEvasion, new RingData() { Name = "ring of evasion", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.DodgingBonus }) });			
 				d.Add(RingName.RingOfHunger, new RingData() { Name = "ring of hunger", Cursed = true, Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Calorie }) });
-				d.Add(RingName.RingLevitation, new RingData() { Name = "ring of levitation", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Levitation }) });
+				d.Add(RingName.RingOfLevitation, new RingData() { Name = "ring of levitation", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Levitation }) });
 				d.Add(RingName.RingOfProtection, new RingData() { Name = "ring of protection", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.ArmourClassBonus }) });			
 				d.Add(RingName.RingOfRegeneration, new RingData() { Name = "ring of regeneration", Cursed = true, Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.Regeneration }) });			
 				d.Add(RingName.RingOfSlaying, new RingData() { Name = "ring of slaying", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.HitBonus, ItemStatus.DamageBonus } ) });
-				d.Add(RingName.RingOfStr, new RingData() { Name = "ring of strength", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.StrBonus }) });
-				d.Add(RingName.RingAbilities, new RingData() { Name = "ring of sustain ability", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.SustainAbility }) });
+				d.Add(RingName.RingOfStrength, new RingData() { Name = "ring of strength", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.StrBonus }) });
+				d.Add(RingName.RingOfSustainAbility, new RingData() { Name = "ring of sustain ability", Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.SustainAbility }) });
 				d.Add(RingName.RingOfTeleport, new RingData() { Name = "ring of teleport", Cursed = true, Weight = 5, FlagList = new List<ItemStatus>(new ItemStatus[] { ItemStatus.RandomTeleport }) });
 				return d;
 			}

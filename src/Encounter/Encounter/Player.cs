@@ -13,6 +13,13 @@ namespace MonoRogue
 			Initiallize();
 		}
 
+		public Player(Level level, Floor floor, string name)
+			: base(level, floor, new DrawInfo('@', ConsoleColor.White, ConsoleColor.Black, (int)TileNum.Player), CharacterType.Player)
+		{
+			Name = name;
+			Initiallize();
+		}
+
 		public PlayerClass ClassName { get; private set; }
 
 		public override void Initiallize()
@@ -152,30 +159,39 @@ namespace MonoRogue
 				case ConsoleKey.N:
 					Move(+1, +1);
 					break;
+				case ConsoleKey.D7:
 				case ConsoleKey.NumPad7:
 					Move(-1, -1);
 					break;
+				case ConsoleKey.D2:
 				case ConsoleKey.NumPad2:
 					Move(0, +1);
 					break;
+				case ConsoleKey.D3:
 				case ConsoleKey.NumPad3:
 					Move(+1, +1);
 					break;
+				case ConsoleKey.D4:
 				case ConsoleKey.NumPad4:
 					Move(-1, 0);
 					break;
+				case ConsoleKey.D5:
 				case ConsoleKey.NumPad5:
 					Search(true);
 					break;
+				case ConsoleKey.D6:
 				case ConsoleKey.NumPad6:
 					Move(+1, 0);
 					break;
+				case ConsoleKey.D1:
 				case ConsoleKey.NumPad1:
 					Move(-1, +1);
 					break;
+				case ConsoleKey.D8:
 				case ConsoleKey.NumPad8:
 					Move(0, -1);
 					break;
+				case ConsoleKey.D9:
 				case ConsoleKey.NumPad9:
 					Move(+1, -1);
 					break;
@@ -336,7 +352,7 @@ namespace MonoRogue
 					break;
 				case ConsoleKey.I:
 					Status[CreatureStatus.CurrentHP] = 100000;
-					Status[CreatureStatus.Invisible] += 100;
+					Status[CreatureStatus.T_Invisible] += 100;
 					SetState(CreatureState.Haste, 10000, true);
 					break;
 				case ConsoleKey.OemPeriod:
@@ -657,11 +673,13 @@ namespace MonoRogue
 				ConsoleKeyInfo key = Game.InputChar();
 				switch (key.Key)
 				{
+					case ConsoleKey.D2:
 					case ConsoleKey.NumPad2:
 					case ConsoleKey.J:
 						num++;
 						num %= messages.Count;
 						break;
+					case ConsoleKey.D8:
 					case ConsoleKey.NumPad8:
 					case ConsoleKey.K:
 						num += messages.Count - 1;

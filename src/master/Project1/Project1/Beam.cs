@@ -71,27 +71,27 @@ namespace MonoRogue
                         case Attribute.Water:
                         case Attribute.None:
                             {
-                                Locus[i].TopCharacter.GetDamage(Damage, Hit , Attribute, AttackType.Normal,Source);
+                                ((Creature)Locus[i].TopCharacter).GetDamage(Damage, Hit , Attribute, AttackType.Normal,Source);
                                 break;
                             }
                         case Attribute.Haste:
                             {
-                                Locus[i].TopCharacter.SetState(CreatureState.Haste, Damage, false);
+                                ((Creature)Locus[i].TopCharacter).SetState(CreatureState.Haste, Damage, false);
                                 break;
                             }
                         case Attribute.Invisible:
                             {
-                                Locus[i].TopCharacter.SetState(CreatureState.Invisible, Damage, false);
+                                ((Creature)Locus[i].TopCharacter).SetState(CreatureState.Invisible, Damage, false);
                                 break;
                             }
                         case Attribute.Teleport:
                             {
-                                Spell.List[SpellList.TeleportOther].Function(Source,Locus[i].TopCharacter,Damage);
+                                Spell.List[SpellList.TeleportOther].Function(Source,(Creature)Locus[i].TopCharacter,Damage);
                                 break;
                             }
                         case Attribute.Healing:
                             {
-                                Spell.List[SpellList.Heal].Function(Source, Locus[i].TopCharacter, Damage);
+                                Spell.List[SpellList.Heal].Function(Source, (Creature)Locus[i].TopCharacter, Damage);
                                 break;
                             }
                     }

@@ -1287,6 +1287,10 @@ namespace MonoRogue
 			}
 			return CreatureStatus.Last;
 		}
+		public void SetState(CreatureState state, int turn)
+		{
+			SetState(state, turn, false);
+		}
 		public void SetState(CreatureState state, int turn, bool overRide)
 		{
 			CreatureStatus cs = GetStatus(state);
