@@ -918,8 +918,8 @@ namespace MonoRogue
         {
             Item ret = new Item(new DrawInfo('%', Game.ItemData[name].Color, ConsoleColor.Black, (int)Priority.ItemNormal), new ItemProperty(Game.ItemData[name].Material, (user, item) =>
             {
-                user.Eat(item);
-                item.ChangeStack(-1, user);
+                if (user.Eat(item))
+                    item.ChangeStack(-1, user);
                 return true;
             }));
             ret._data[ItemStatus.Weight] = Game.ItemData[name].Weight;

@@ -104,7 +104,8 @@ namespace MonoRogue
                 {
                     if (i.Name == item.Name)
                     {
-                        i.ChangeStack(1, this);
+                        i.ChangeStack(item.Data(ItemStatus.Stacks), this);
+                        i.SetName();
                         return;
                     }
                 }

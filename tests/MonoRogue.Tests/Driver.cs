@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace MonoRogue.Tests
@@ -9,6 +10,7 @@ namespace MonoRogue.Tests
 	// Ends a scripted game when its keys run out.
 	class EndOfScript : Exception { }
 
+	// Console input that ends the game where its keys run out.
 	class Script : StringReader
 	{
 		public Script(string keys) : base(keys) { }
@@ -28,6 +30,28 @@ namespace MonoRogue.Tests
 		}
 	}
 
+	// Keys as ConsoleInput hands them on .NET, where Ctrl+Shift reaches the debug keys.
+	class KeyScript : KeyInput
+	{
+		public Queue<ConsoleKeyInfo> Keys = new Queue<ConsoleKeyInfo>();
+
+		public KeyScript Add(char c, ConsoleKey key, bool shift, bool control)
+		{
+			Keys.Enqueue(new ConsoleKeyInfo(c, key, shift, false, control));
+			return this;
+		}
+		public override ConsoleKeyInfo InputChar()
+		{
+			if (Keys.Count == 0)
+				throw new EndOfScript();
+			return Keys.Dequeue();
+		}
+		public override string InputStr()
+		{
+			throw new EndOfScript();
+		}
+	}
+
 	[CollectionDefinition("Game", DisableParallelization = true)]
 	public class GameCollection { }
 
@@ -36,14 +60,22 @@ namespace MonoRogue.Tests
 	{
 		public static StringWriter Screen;
 
-		public static void Start(int seed, string keys)
+		// each run of the program starts with no game behind it
+		static void Fresh()
 		{
+			typeof(Game).GetProperty("NextWorker").SetValue(null, null);
+			typeof(Game).GetProperty("Player").SetValue(null, null);
+		}
+
+		public static void Start(int seed, string keys, KeyInput input)
+		{
+			Fresh();
 			Screen = new StringWriter();
 			Console.SetOut(Screen);
 			Console.SetIn(new Script(keys));
-			Game.Initiallize(new ConsoleDraw(), new ConsoleInput2());
-			MonsterData.Initiallize();
+			Game.Initiallize(new ConsoleDraw(), input);
 			Rand.Initialize((uint)seed);
+			MonsterData.Initiallize();
 			try
 			{
 				Game.NewGame();
@@ -53,11 +85,27 @@ namespace MonoRogue.Tests
 			}
 		}
 
+		public static void Start(int seed, string keys)
+		{
+			Start(seed, keys, new ConsoleInput2());
+		}
+
 		// a new game whose opening messages are read, waiting at the first command
 		public static Player Start(int seed)
 		{
 			Start(seed, "hero\n    ");
 			return Game.Player;
+		}
+
+		// runs the program's Main on a script, from the name prompt to its end
+		public static string Main(string keys)
+		{
+			Fresh();
+			Screen = new StringWriter();
+			Console.SetOut(Screen);
+			Console.SetIn(new Script(keys));
+			typeof(MainClass).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+			return Screen.ToString();
 		}
 
 		public static Level Level
@@ -70,15 +118,21 @@ namespace MonoRogue.Tests
 			get { return Level.FloorList.SelectMany(list => list); }
 		}
 
+		public static int Monsters
+		{
+			get { return Floors.Count(f => f.Creature is Monster); }
+		}
+
 		public static Floor At(int dx, int dy)
 		{
 			return Level.Floor(Game.Player.X + dx, Game.Player.Y + dy);
 		}
 
-		// a new game with no monster on its floor and a bare 15x5 room around the player at (37,10)
-		public static Player Arena(int seed)
+		// a new game with no monster on its floor and a walled, bare 13x5 room around the player at (37,10)
+		public static Player Arena(int seed, KeyInput input = null)
 		{
-			Player player = Start(seed);
+			Start(seed, "hero\n    ", input ?? new ConsoleInput2());
+			Player player = Game.Player;
 			foreach (Floor floor in Floors.ToList())
 			{
 				Creature creature = floor.Creature;
@@ -90,10 +144,11 @@ namespace MonoRogue.Tests
 			}
 			for (int x = 30; x <= 44; x++)
 			{
-				for (int y = 8; y <= 12; y++)
+				for (int y = 7; y <= 13; y++)
 				{
 					Floor floor = Level.Floor(x, y);
-					floor.ChangeTerrain(Terrain.Create(TerrainType.NormalFloor));
+					bool wall = x == 30 || x == 44 || y == 7 || y == 13;
+					floor.ChangeTerrain(Terrain.Create(wall ? TerrainType.Wall_Nodir : TerrainType.NormalFloor));
 					foreach (Item item in floor.ItemStack)
 						floor.Remove(item);
 				}
@@ -114,10 +169,25 @@ namespace MonoRogue.Tests
 			return Monster.Create(Level, At(dx, dy), name);
 		}
 
+		// gives the player an item and returns its letter in the lists that hold it
+		public static char Give(Item item)
+		{
+			Player player = Game.Player;
+			player.Inventory.Add(item);
+			player.Inventory.Sort();
+			return (char)('a' + player.Inventory.IndexOf(item));
+		}
+
 		public static string Keys(string keys)
 		{
-			Screen.GetStringBuilder().Clear();
 			Console.SetIn(new Script(keys));
+			return Run();
+		}
+
+		// lets the game run on until the keys run out; returns what it drew meanwhile
+		public static string Run()
+		{
+			Screen.GetStringBuilder().Clear();
 			Game.SetTurn(0, Game.Player);
 			try
 			{
