@@ -392,7 +392,7 @@ namespace MonoRogue.Tests
 			player.Status[CreatureStatus.CurrentDodging] = 0;
 			Driver.Spawn("jackal", 1, 0);
 			string screen = Driver.Keys(".");
-			Assert.Contains("jackal bites hero -more-", screen);
+			Assert.EndsWith("jackal bites hero -more-", screen.TrimEnd());
 		}
 
 		[Fact]
