@@ -383,22 +383,22 @@ namespace MonoRogue
 					switch (ks.Key)
 					{
 					case CreatureStatus.Temp_Str:
-						Game.SendMessage(ShowName + "feels very strong");
+						Game.SendMessage(ShowName + " feels very strong");
 						break;
 					case CreatureStatus.Temp_Int:
-						Game.SendMessage(ShowName + "feels very smart");
+						Game.SendMessage(ShowName + " feels very smart");
 						break;
 					case CreatureStatus.Temp_Wiz:
-						Game.SendMessage(ShowName + "feels very wise");
+						Game.SendMessage(ShowName + " feels very wise");
 						break;
 					case CreatureStatus.Temp_Dex:
-						Game.SendMessage(ShowName + "feels very dextrous");
+						Game.SendMessage(ShowName + " feels very dextrous");
 						break;
 					case CreatureStatus.Temp_Con:
-						Game.SendMessage(ShowName + "feels very healthy");
+						Game.SendMessage(ShowName + " feels very healthy");
 						break;
 					case CreatureStatus.Temp_Chr:
-						Game.SendMessage(ShowName + "feels very cute");
+						Game.SendMessage(ShowName + " feels very cute");
 						break;
 					default:
 						break;
