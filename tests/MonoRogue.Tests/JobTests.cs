@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace MonoRogue.Tests
@@ -85,18 +86,19 @@ namespace MonoRogue.Tests
 		{
 			File.Delete("Score.txt");
 			Player player = Driver.Arena(4);
-			Monster orc = Driver.Spawn("hill orc", 4, 0);
+			Monster ant = Driver.Spawn("soldier ant", 4, 0);
 			player.Status[CreatureStatus.CurrentDodging] = 0;
 			player.Status[CreatureStatus.CurrentHP] = 0;
 
-			string screen = Driver.Keys(new string('.', 16));
+			string screen = Driver.Keys(new string('.', 16) + new string(' ', 8));
 
-			Assert.Equal(player.X + 1, orc.X);
-			Assert.Matches("hill orc attacks hero", screen);
-			Assert.Contains("You are killed by hill orc", screen);
-			Assert.Contains("R E S T", screen);
-			Assert.Contains("killed by hill orc at 1F", screen);
-			Assert.Contains("killed by hill orc at 1F", File.ReadAllText("Score.txt"));
+			Assert.Equal(player.X + 1, ant.X);
+			Assert.Matches("soldier ant (bites|attacks) hero", screen);
+			Assert.Single(Regex.Matches(screen, "You are killed by soldier ant"));
+			Assert.Single(Regex.Matches(screen, "R E S T"));
+			Assert.Contains("killed by soldier ant at 1F", screen);
+			Assert.Single(File.ReadAllLines("Score.txt"));
+			Assert.Contains("killed by soldier ant at 1F", File.ReadAllText("Score.txt"));
 		}
 
 		[Fact]

@@ -645,6 +645,10 @@ namespace MonoRogue
 		}
 		public bool GetDamage(int damage, int hit, Attribute attribute, AttackType type, Creature attacker)
 		{
+			if (Status[CreatureStatus.CurrentHP] < 0)
+			{
+				return false;
+			}
 			string attackerstr = attacker.Name;
 			string victimstr = Name;
 			if (attacker.IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && this.Type != CharacterType.Monster)
