@@ -267,7 +267,7 @@ namespace MonoRogue
 
 		public static void ShowGrave(string deathreason)
 		{
-            int score = (int)Player.Status[CreatureStatus.Experience] * Player.Gold;
+            long score = (long)Player.Status[CreatureStatus.Experience] * Player.Gold;
             if (Player.HasAmuletofYender)score *= 1000;
             int level = (int)Player.Status[CreatureStatus.Level];
             var playerinf=Player.Name + " Level"+level+" " + Player.ClassName ;
@@ -317,7 +317,7 @@ namespace MonoRogue
                 {
                     star = " * ";
                 }
-                if (p > Level.Height && star == "   ")
+                if (i > Level.Height && star == "   ")
                     continue;
                 list.Add(star + (i + 1).ToString("d3") + " : " + Score.GetKey(p).ToString().Split(':')[0] + " : " + Score.GetByIndex(p));
             }
@@ -325,7 +325,7 @@ namespace MonoRogue
             InputChar();
         } 
 
-        static void  saveScore(int  score,string str)
+        static void  saveScore(long  score,string str)
         {
             Score.Add(score.ToString("d16") + ":" + DateTime.Now,str);
             CurrentScore=score.ToString("d16") + ":" + DateTime.Now;

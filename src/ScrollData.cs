@@ -533,8 +533,13 @@ namespace MonoRogue
                 // 使った巻物を消費する処理
                 foreach (var pair in list)
                 {
-                    pair.Value.Activate += delegate(Creature user, Item item)
+                    ItemActivate read = pair.Value.Activate;
+                    pair.Value.Activate = delegate(Creature user, Item item)
                     {
+                        if (!read(user, item))
+                        {
+                            return false;
+                        }
                         item.ChangeStack(-1, user);
                         Game.SendMessage(item.ShowName + " disappears in a puff of smoke!");
                         

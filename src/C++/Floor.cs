@@ -246,10 +246,10 @@ namespace MonoRogue
         }
         public void ApplyInvisible()
         {
-            if (this.Inventory.Count < 2)
+            if (this.Stack.Count < 2)
                 CurrentDraw = this;
             else
-                CurrentDraw = this.Inventory[Inventory.Count - 2];
+                CurrentDraw = this.Stack[Stack.Count - 2];
         }
     }
 }

@@ -225,6 +225,11 @@ namespace MonoRogue.Tests
 			Assert.NotEqual(37, player.X);
 			Assert.Empty(player.Inventory);
 
+			scroll = Driver.Give(Item.Create(ScrollName.ScrollOfIdentify));
+			screen = Driver.Keys("a" + scroll + " ");
+			Assert.DoesNotContain("disappears in a puff of smoke!", screen);
+			Assert.Single(player.Inventory);
+
 			Driver.Arena(9);
 			Monster ogre = Driver.Spawn("ogre", 3, 0);
 			ogre.Status[CreatureStatus.CurrentDodging] = 0;
@@ -367,11 +372,11 @@ namespace MonoRogue.Tests
 
 			player = Driver.Start(13);
 			player.Inventory.Add(Item.Create(AmuletName.AmuletOfYender));
-			player.Inventory.Add(Item.Create(50));
-			player.Status[CreatureStatus.Experience] = 3;
+			player.Inventory.Add(Item.Create(1000));
+			player.Status[CreatureStatus.Experience] = 5000;
 			screen = Driver.Keys("<y   ");
 			Assert.Contains("You escaped with Amulet of Yender!", screen);
-			Assert.Contains("Score : 150000", screen);
+			Assert.Contains("Score : 5000000000", screen);
 			Assert.Contains("win the game", File.ReadAllText("Score.txt"));
 		}
 

@@ -279,6 +279,18 @@ namespace MonoRogue.Tests
 				Driver.Keys("aat ");
 				Assert.True(check.Value(ogre, x), check.Key.ToString());
 			}
+
+			Driver.Arena(39);
+			Monster target = Driver.Spawn("ogre", 3, 0);
+			target.SetState(CreatureState.Sleep, 1000, true);
+			target.Status[CreatureStatus.CurrentDodging] = 0;
+			target.Status[CreatureStatus.CurrentHP] = 1000;
+			Driver.Give(Item.Create(WandName.WandOfFire));
+			Assert.Contains("ogre is hit by fire.", Driver.Keys("aat "));
+			target.Status[CreatureStatus.CurrentArmourClass] = 1000;
+			string screen = Driver.Keys("aat ");
+			Assert.Contains("but no damage.", screen);
+			Assert.DoesNotContain("ogre is hit by fire.", screen);
 		}
 
 		[Fact]
@@ -374,6 +386,14 @@ namespace MonoRogue.Tests
 			string screen = Driver.Keys("..");
 			Assert.Contains("It touches hero", screen);
 			Assert.Equal('.', Driver.At(1, 0).CurrentDraw.DrawInfo.ConsoleChar);
+
+			player = Driver.Arena(44);
+			player.Status[CreatureStatus.CurrentDodging] = 0;
+			Item apple = Item.Create(FoodName.Apple);
+			Driver.At(1, 0).Add(apple);
+			Driver.Spawn("phantom", 1, 0);
+			Driver.Keys("..");
+			Assert.Same(apple, Driver.At(1, 0).CurrentDraw);
 		}
 
 		[Fact]
@@ -420,6 +440,10 @@ namespace MonoRogue.Tests
 			int now = screen.IndexOf(" * 003 : 0000000000000000 : hero");
 			Assert.True(0 <= best && best < old && old < now);
 			Assert.Equal(3, File.ReadAllLines("Score.txt").Length);
+
+			File.WriteAllLines("Score.txt", Enumerable.Range(1, 25).Select(i => i.ToString("d16") + ",p" + i + " Level1 Warrior Quit the Game at 1F,x"));
+			screen = Driver.Main("hero\n    \x11Y  ");
+			Assert.Contains("   001 : 0000000000000025 : p25", screen);
 		}
 	}
 }

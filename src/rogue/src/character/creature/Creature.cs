@@ -432,7 +432,7 @@ namespace MonoRogue
 				Status[CreatureStatus.CurrentArmourClass] += eq.Data(ItemStatus.ArmourClassBonus);
 				Status[CreatureStatus.CurrentDodging] += eq.Data(ItemStatus.DodgingBase);
 				Status[CreatureStatus.CurrentDodging] += eq.Data(ItemStatus.DodgingBonus);
-				Status[CreatureStatus.BaseSpeed] += eq.Data(ItemStatus.SpeedBonus);
+				Status[CreatureStatus.CurrentSpeed] += eq.Data(ItemStatus.SpeedBonus);
 
 				//ステータス補正
 				Status[CreatureStatus.Temp_Str] += eq.Data(ItemStatus.StrBonus);
@@ -737,6 +737,7 @@ namespace MonoRogue
 		}
 		private string calcurateDamage(int damage, Attribute attribute, string attackmessage)
 		{
+			GetDamaged = false;
 			if (damage != 0)
 			{
 				double ge = 0;
@@ -770,7 +771,7 @@ namespace MonoRogue
 				{
 					Status[CreatureStatus.CurrentHP] -= (damage - reduce);
 				}
-				if (damage == reduce)
+				if (damage <= reduce)
 				{
 					attackmessage += " but no damage.";
 				}
