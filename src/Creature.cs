@@ -304,9 +304,9 @@ namespace MonoRogue
 					Destroyed("Starving");
 				}
 
-				int Score = (int)Status[CreatureStatus.FoodMax];
-				int Hero = (int)Status[CreatureStatus.Food];
-				if (Rand.Dice(Hero) < Rand.Dice((int)(Score * 0.01)))
+				int full = (int)Status[CreatureStatus.FoodMax];
+				int now = (int)Status[CreatureStatus.Food];
+				if (Rand.Dice(now) < Rand.Dice((int)(full * 0.01)))
 				{
 					//空腹気絶
 					SetState(CreatureState.Paralyze, Rand.Dice(3), false);
@@ -414,7 +414,7 @@ namespace MonoRogue
 		public void CalcurateEquipments()
 		{
 			Dictionary<CreatureStatus, double> oldstatus = new Dictionary<CreatureStatus, double>();
-			Dictionary<CreatureStatus, double> sa = new Dictionary<CreatureStatus, double>();
+			Dictionary<CreatureStatus, double> diff = new Dictionary<CreatureStatus, double>();
 
 			SaveStatus(oldstatus);
 			ResetTempStat();
@@ -467,11 +467,11 @@ namespace MonoRogue
 
 			foreach (var v in oldstatus)
 			{
-				sa.Add(v.Key, Status[v.Key] - v.Value);
+				diff.Add(v.Key, Status[v.Key] - v.Value);
 			}
 			if (this == Game.Player)
 			{
-				ChangeStateMessage(sa);
+				ChangeStateMessage(diff);
 			}
 		}
 
@@ -581,11 +581,11 @@ namespace MonoRogue
 		/// <param name="attackmessage">攻撃メッセージ</param>
 		public bool GetDamage(int damage, int hit, Attribute attribute, string attacker, string attackmessage)
 		{
-			int doggingrnd = Rand.Dice((int)Status[CreatureStatus.CurrentDodging]);
+			int dodgingrnd = Rand.Dice((int)Status[CreatureStatus.CurrentDodging]);
 			attackmessage += " " + ShowName;
 			bool returnValue = false;
 
-			if (doggingrnd < hit)
+			if (dodgingrnd < hit)
 			{
 				attackmessage = calcurateDamage(damage, attribute, attackmessage);
 				switch (attribute)
@@ -659,10 +659,10 @@ namespace MonoRogue
 			{
 				victimstr = "It";
 			}
-			int doggingrnd = Rand.Dice((int)Status[CreatureStatus.CurrentDodging]);
+			int dodgingrnd = Rand.Dice((int)Status[CreatureStatus.CurrentDodging]);
 			bool returnValue = false;
 
-			if (doggingrnd < hit)
+			if (dodgingrnd < hit)
 			{
 				string attackmessage = AttackMessage(type, attacker);
 				attackmessage = calcurateDamage(damage, attribute, attackmessage);
@@ -740,27 +740,27 @@ namespace MonoRogue
 			GetDamaged = false;
 			if (damage != 0)
 			{
-				double ge = 0;
+				double resistance = 0;
 
 				switch (attribute)
 				{
 				case Attribute.Fire:
-					ge = Status[CreatureStatus.ResFire];
+					resistance = Status[CreatureStatus.ResFire];
 					break;
 				case Attribute.Elec:
-					ge = Status[CreatureStatus.ResElec];
+					resistance = Status[CreatureStatus.ResElec];
 					break;
 				case Attribute.Acid:
-					ge = Status[CreatureStatus.ResAcid];
+					resistance = Status[CreatureStatus.ResAcid];
 					break;
 				case Attribute.Cold:
-					ge = Status[CreatureStatus.ResCold];
+					resistance = Status[CreatureStatus.ResCold];
 					break;
 				case Attribute.Poison:
-					ge = Status[CreatureStatus.ResPois];
+					resistance = Status[CreatureStatus.ResPois];
 					break;
 				}
-				damage = (int)(damage / Math.Pow(3, ge));
+				damage = (int)(damage / Math.Pow(3, resistance));
 
 				int ac = (int)Status[CreatureStatus.CurrentArmourClass];
 				int reduce = damage * ac / Rand.Dice(2, 20);
@@ -1136,7 +1136,7 @@ namespace MonoRogue
 		}
 		public void UseCalorie(int energy)
 		{
-			HungryStatus hgold = Hungry;
+			HungryStatus oldhungry = Hungry;
 
 			energy += (int)Status[CreatureStatus.Hungry];
 			energy = Math.Max(0, energy);
@@ -1147,7 +1147,7 @@ namespace MonoRogue
 				Status[CreatureStatus.Food] = 0;
 			}
 
-			if (this == Game.Player && hgold != Hungry)
+			if (this == Game.Player && oldhungry != Hungry)
 			{
 				switch (Hungry)
 				{
@@ -1488,10 +1488,10 @@ namespace MonoRogue
 			AttackType attacktype = AttackType.Shoot;
 			int hit = 0;
 			int damage = 0;
-			int hitarrow = 0;
-			int damagearrow = 0;
-			int dice = 0;
-			int sides = 0;
+			int hitweapon = 0;
+			int damageweapon = 0;
+			int damagequiver = 0;
+			int hitquiver = 0;
 
 			double str = 0;
 			double tempstr = 0;
@@ -1511,9 +1511,9 @@ namespace MonoRogue
 
 
 
-			dice = Rand.Dice(quiver.Data(ItemStatus.DiceNum), quiver.Data(ItemStatus.DiceSide));
-			dice += quiver.Data(ItemStatus.DamageBonus);
-			sides = quiver.Data(ItemStatus.HitBase) + quiver.Data(ItemStatus.HitBonus);
+			damagequiver = Rand.Dice(quiver.Data(ItemStatus.DiceNum), quiver.Data(ItemStatus.DiceSide));
+			damagequiver += quiver.Data(ItemStatus.DamageBonus);
+			hitquiver = quiver.Data(ItemStatus.HitBase) + quiver.Data(ItemStatus.HitBonus);
 
 			bool stoneandsling = false;
 			//石と投石紐
@@ -1529,8 +1529,8 @@ namespace MonoRogue
 				dex = Status[CreatureStatus.Temp_Dex] * 0.07;
 				tempdex = Status[CreatureStatus.Temp_Dex] * 0.07;
 				attacktype = AttackType.Throw;
-				hit = sides + Rand.Dice((int)tempstr + (int)tempdex) + (int)Status[CreatureStatus.HitBonus];
-				damage = dice + Rand.Dice((int)str + (int)dex) + Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
+				hit = hitquiver + Rand.Dice((int)tempstr + (int)tempdex) + (int)Status[CreatureStatus.HitBonus];
+				damage = damagequiver + Rand.Dice((int)str + (int)dex) + Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
 
 			}
 			else if (quiver.IsAmmo)
@@ -1550,8 +1550,8 @@ namespace MonoRogue
 					return;
 				}
 
-				damagearrow = weapon.Data(ItemStatus.DamageBonus);
-				hitarrow = weapon.Data(ItemStatus.HitBase) + weapon.Data(ItemStatus.HitBonus);
+				damageweapon = weapon.Data(ItemStatus.DamageBonus);
+				hitweapon = weapon.Data(ItemStatus.HitBase) + weapon.Data(ItemStatus.HitBonus);
 
 				switch (weapon.BaseItemName)
 				{
@@ -1593,8 +1593,8 @@ namespace MonoRogue
 					return;
 				}
 
-				hit = sides + hitarrow + Rand.Dice((int)tempstr + (int)tempdex) + (int)Status[CreatureStatus.HitBonus];
-				damage = dice + damagearrow + Rand.Dice((int)str + (int)dex) + (int)Status[CreatureStatus.DamageBonus];
+				hit = hitquiver + hitweapon + Rand.Dice((int)tempstr + (int)tempdex) + (int)Status[CreatureStatus.HitBonus];
+				damage = damagequiver + damageweapon + Rand.Dice((int)str + (int)dex) + (int)Status[CreatureStatus.DamageBonus];
 			}
 			else
 			{

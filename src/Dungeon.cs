@@ -32,7 +32,7 @@ namespace MonoRogue
             LevelList = new List<Level>();
         }
 
-        public void Falln(Creature creature)
+        public void Fall(Creature creature)
         {
             if (LevelList.IndexOf(CurrentLevel) + 1 >= LevelList.Count)
                 CreateNewLevel();

@@ -330,7 +330,7 @@ namespace MonoRogue
                 this.Identify();
             }else if(this.Itemtype == ItemType.Weapon || this.Itemtype == ItemType.Armors)
             {
-                this.Idnet_Value();
+                this.Ident_Value();
             }
             if(this.Cursed){
                 if(!this.BUC_Known){
@@ -686,7 +686,7 @@ namespace MonoRogue
             this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Ego_Known;
             this.SetName();
         }
-        public void Idnet_Value()
+        public void Ident_Value()
         {
             this._data[ItemStatus.Identified] = this._data[ItemStatus.Identified]|(int)IdentState.Value_Known;
             this.SetName();

@@ -190,11 +190,11 @@ namespace MonoRogue
 			if (list.Count == 0)
 				return MonsterFlags.None;
 
-			MonsterFlags re = list[0];
+			MonsterFlags flags = list[0];
 			for (int i = 1; i < list.Count; i++)
-				re |= list[i];
+				flags |= list[i];
 
-			return re;
+			return flags;
 		}
 
 		#region Public Static

@@ -80,14 +80,14 @@ namespace MonoRogue
                 {
                     foreach (Direction dir in Enum.GetValues(typeof(Direction)))
                     {
-                        bool notplayer = false;
-                        Floor firstware = Utility.NextFloor(dir, monster);
+                        bool nearplayer = false;
+                        Floor nextfloor = Utility.NextFloor(dir, monster);
                         foreach (Direction backdir in Enum.GetValues(typeof(Direction)))
                         {
-                            Floor backfloor = Utility.NextFloor(backdir, firstware.P, monster.CurrentLevel);
-                            if (backfloor.TopCharacter.Type == CharacterType.Player) notplayer = true;
+                            Floor backfloor = Utility.NextFloor(backdir, nextfloor.P, monster.CurrentLevel);
+                            if (backfloor.TopCharacter.Type == CharacterType.Player) nearplayer = true;
                         }
-                        if (notplayer == false && monster.Move(firstware.X - monster.X, firstware.Y - monster.Y))
+                        if (nearplayer == false && monster.Move(nextfloor.X - monster.X, nextfloor.Y - monster.Y))
                         {
                             monster.Attacked = false; return true;
                         }
@@ -421,7 +421,7 @@ namespace MonoRogue
             if (monster.IsFlagged(MonsterFlags.OgreWeapon))
                 monster.MonFlag_OgreWeapon();
             if (monster.IsFlagged(MonsterFlags.GnomeWeapon))
-                monster.MonFlag_GnomeWepaon();
+                monster.MonFlag_GnomeWeapon();
             if (monster.IsFlagged(MonsterFlags.CentaurWeapon))
                 monster.MonFlag_CentaurWeapon();
             if (monster.IsFlagged(MonsterFlags.GoblinWeapon))
@@ -519,7 +519,7 @@ namespace MonoRogue
             Item right_hand = Item.Create(WeaponName.GiantClub);
             this.ItemSlot[Slot.RightHand] = right_hand;
         }
-        void MonFlag_GnomeWepaon()
+        void MonFlag_GnomeWeapon()
         {
             int rand = Rand.Dice(2, 6);
             Item right_hand = Item.Create(WeaponName.Spear);

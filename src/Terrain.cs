@@ -337,14 +337,14 @@ namespace MonoRogue
         /// <returns>発見したらtrue</returns>
         public override bool Search(Player player)
         {
-            int sortie = 0;
+            int bonus = 0;
 
             if (player.Searching == true)
             {
-                sortie = 32;    // 探索中は32を加える
+                bonus = 32;    // 探索中は32を加える
             }
 
-            if (player.Status[CreatureStatus.Temp_Dex] + sortie > Rand.Dice(128))
+            if (player.Status[CreatureStatus.Temp_Dex] + bonus > Rand.Dice(128))
             {
                 this.DrawInfo.FGColor = ConsoleColor.DarkYellow;
 

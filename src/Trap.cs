@@ -116,7 +116,7 @@ namespace MonoRogue
 				if(Utility.LineOfSight(creature.P,Game.Player.P,7)){
 					Game.SendMessage(creature.Name + " have fallen through a trap door!",false);
 				}
-				Game.CurrentDungeon.Falln(creature); break;
+				Game.CurrentDungeon.Fall(creature); break;
 			case TrapType.Trap_Pois:
 				creature.GetDamage(Rand.Dice(2,(level + 5)),(level + 15),Attribute.Poison,"Poison Trap","Poison gas surrounds"); break;
 			case TrapType.Trap_Teleport:

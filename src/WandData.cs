@@ -75,24 +75,24 @@ namespace MonoRogue
 				         Name = "wand of healing", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 4, ChargeDice = 4,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.Healing, 100, Rand.Dice(3, 10 + g), false, true);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.Healing, 100, Rand.Dice(3, 10 + bonus), false, true);
 				         	return true;
 				         }});
 				list.Add(WandName.WandOfInvisible, new WandData{
 				         Name = "wand of invisible", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 3, ChargeDice = 3,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.Invisible, 100, Rand.Dice(2, 6 + g), false, true);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.Invisible, 100, Rand.Dice(2, 6 + bonus), false, true);
 				         	return true;
 				         }});
 				list.Add(WandName.WandOfHaste, new WandData{
 				         Name = "wand of haste", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 3, ChargeDice = 3,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.Haste, 100, Rand.Dice(2, 6 + g), false, true);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.Haste, 100, Rand.Dice(2, 6 + bonus), false, true);
 				         	return true;
 				         }});
 				list.Add(WandName.WandOfTeleport, new WandData{
@@ -106,24 +106,24 @@ namespace MonoRogue
 				         Name = "wand of magic missile", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 6, ChargeDice = 10,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.None, 100, Rand.Dice(2, 6 + g), false, false);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.None, 100, Rand.Dice(2, 6 + bonus), false, false);
 				         	return true;
 				         }});
 				list.Add(WandName.WandOfFire, new WandData{
 				         Name = "wand of fire", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 3, ChargeDice = 8,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.Fire, 100, Rand.Dice(6, 10 + g), true, false);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.Fire, 100, Rand.Dice(6, 10 + bonus), true, false);
 				         	return true;
 				         }});
 				list.Add(WandName.WandOfCold, new WandData{
 				         Name = "wand of cold", Color = ConsoleColor.DarkGray, Weight = 10,
 				         Material = Material.Wooden, Charge = 3, ChargeDice = 8,
 				         Activate_main = (user, item) => {
-				         	int g = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
-				         	user.Fire(Attribute.Cold, 100, Rand.Dice(6, 10 + g), true, false);
+				         	int bonus = (int)(user.Status[CreatureStatus.Temp_Int] / 6.0);
+				         	user.Fire(Attribute.Cold, 100, Rand.Dice(6, 10 + bonus), true, false);
 				         	return true;
 				         }});
 				return list;
