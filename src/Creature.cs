@@ -1449,8 +1449,6 @@ namespace MonoRogue
 		{
 			int hit = 0;
 			int damage = 0;
-			int dice = 0;
-			int sides = 0;
 
 			double str = 0;
 			double tempstr = 0;
@@ -1465,13 +1463,13 @@ namespace MonoRogue
 				tempstr = Status[CreatureStatus.Temp_Str] * 0.07;
 				dex = Status[CreatureStatus.Temp_Dex] * 0.07;
 				tempdex = Status[CreatureStatus.Temp_Dex] * 0.07;
-				hit = sides + Rand.Dice((int)tempstr + (int)tempdex) + Rand.Dice((int)Status[CreatureStatus.HitBonus]);
-				damage = dice + Rand.Dice((int)str + (int)dex) + Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
+				hit = Rand.Dice((int)tempstr + (int)tempdex) + Rand.Dice((int)Status[CreatureStatus.HitBonus]);
+				damage = Rand.Dice((int)str + (int)dex) + Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
 			}
 			else
 			{
-				hit = sides + (int)Status[CreatureStatus.HitBonus];
-				damage = dice + Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
+				hit = (int)Status[CreatureStatus.HitBonus];
+				damage = Rand.Dice((int)Status[CreatureStatus.DamageBonus]);
 			}
 			Position pos = this.SetTarget();
 			if (Utility.LineOfSight(this.P, pos))

@@ -788,16 +788,16 @@ namespace MonoRogue
             }
             if (Game.ItemData[name].Ammo)
             {
-                ret._data[ItemStatus.Ammo] = 1;
+                ret._data[ItemStatus.Ammo] = (int)Answer.Yes;
                 ret._data[ItemStatus.Stacks] = Rand.Dice(5, 5);
             }
             if (Game.ItemData[name].RangedWeapon)
             {
-                ret._data[ItemStatus.Ranged] = 1;
+                ret._data[ItemStatus.Ranged] = (int)Answer.Yes;
             }
             if (Game.ItemData[name].Throwable)
             {
-                ret._data[ItemStatus.Throwable] = 1;
+                ret._data[ItemStatus.Throwable] = (int)Answer.Yes;
                 if (name != WeaponName.Club && name != WeaponName.Dagger && name != WeaponName.SilverDagger)
                 {
                     ret._data[ItemStatus.Stacks] = Rand.Dice(2, 6);

@@ -46,7 +46,7 @@ namespace MonoRogue
 		private MonsterData()
 		{
 			this.Name = "debugging monster";
-			this.BaseSpeed = 12;
+			this.BaseSpeed = Creature.NormalSpeed;
 			this.MaxHP = -1;
 			this.MaxMP = 1;
 			this.HitDice = 10;

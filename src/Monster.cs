@@ -17,33 +17,22 @@ namespace MonoRogue
         public static MonsterAI Normal, NormalAttack, NormalWalk;
         public static MonsterAI Bat, Gridbug, Mold, Dragon, Humanoid;
 
-        static MonsterAI __normal;
-        static MonsterAI __normal_attack;
-        static MonsterAI __normal_walk;
-        static MonsterAI __bat;
-        static MonsterAI __gridbug;
-        static MonsterAI __mold;
-        static MonsterAI __dragon;
-        static MonsterAI __humanoid;
-
         static Monster()
         {
-            if (__normal == null) __normal = new MonsterAI(monster =>
+            Normal = new MonsterAI(monster =>
             {
                 if (NormalAttack.Invoke(monster)) return false;
                 NormalWalk(monster); return true;
             });
-            Normal = __normal;
 
-            if (__normal_attack == null) __normal_attack = new MonsterAI(monster =>
+            NormalAttack = new MonsterAI(monster =>
             {
                 foreach (Direction dir in Enum.GetValues(typeof(Direction)))
                     if (monster.DoAttack(dir)) return true;
                 return false;
             });
-            NormalAttack = __normal_attack;
 
-            if (__normal_walk == null) __normal_walk = new MonsterAI(monster =>
+            NormalWalk = new MonsterAI(monster =>
             {
                 int dx = 0, dy = 0;
                 if (Game.Player.X < monster.X) dx = -1; if (Game.Player.X > monster.X) dx = 1;
@@ -72,9 +61,8 @@ namespace MonoRogue
 
                 monster.SetTurn(1.0); return true;
             });
-            NormalWalk = __normal_walk;
 
-            if (__bat == null) __bat = new MonsterAI(monster =>
+            Bat = new MonsterAI(monster =>
             {
                 if (monster.Attacked == true)
                 {
@@ -111,9 +99,8 @@ namespace MonoRogue
                 
                 monster.SetTurn(1.0); return true;
             });
-            Bat = __bat;
 
-            if (__gridbug == null) __gridbug = new MonsterAI(monster =>
+            Gridbug = new MonsterAI(monster =>
               {
                   if (monster.DoAttack(Direction.Right)) return true;
                   if (monster.DoAttack(Direction.Left)) return true;
@@ -129,17 +116,15 @@ namespace MonoRogue
 
                   monster.SetTurn(1.0); return true;
               });
-            Gridbug = __gridbug;
 
-            if (__mold == null) __mold = new MonsterAI(monster =>
+            Mold = new MonsterAI(monster =>
             {
                 foreach (Direction dir in Enum.GetValues(typeof(Direction)))
                     if (monster.DoAttack(dir)) return true;
                 monster.SetTurn(1.0); return true;
             });
-            Mold = __mold;
 
-            if (__dragon == null) __dragon = new MonsterAI(monster =>
+            Dragon = new MonsterAI(monster =>
             {
                 if (NormalAttack.Invoke(monster)) return true;
                 if (Utility.LineOfSight(monster.P, Game.Player.P))
@@ -149,9 +134,8 @@ namespace MonoRogue
                 }
                 NormalWalk(monster); return true;
             });
-            Dragon = __dragon;
 
-            if (__humanoid == null) __humanoid = new MonsterAI(monster =>
+            Humanoid = new MonsterAI(monster =>
             {
                 if (NormalAttack.Invoke(monster)) return true;
                 if (Utility.LineOfShoot(monster.P, Game.Player.P, 7) && monster.ItemSlot[Slot.Quiver] != null)
@@ -163,7 +147,6 @@ namespace MonoRogue
                 NormalWalk(monster); return true;
                 
             });
-            Humanoid = __humanoid;
         }
         #endregion
 

@@ -760,7 +760,7 @@ namespace MonoRogue
 			List<string> messages = new List<string>();
 			foreach (Item item in list)
 			{
-				string mes = ((char)(97 + list.IndexOf(item))).ToString();
+				string mes = ((char)('a' + list.IndexOf(item))).ToString();
 				mes += ") ";
 				item.SetName();
 				mes += item.ShowName;
@@ -788,9 +788,9 @@ namespace MonoRogue
 
 			// get input character
 			// return selected equipments, if input is invalid, return Slot.None
-			char c = (char)Utility.ConsoleInputToChar(Game.InputChar());
+			char c = Utility.ConsoleInputToChar(Game.InputChar());
 			Game.NormalDraw();
-			int num = c - 97;
+			int num = c - 'a';
 
 			if (num < 0 || ItemSlot.Count <= num)
 				return Slot.None;
@@ -897,7 +897,7 @@ namespace MonoRogue
 				n = Utility.ConsoleInputToInt(key);
 			}
 
-			int cur = Utility.ConsoleInputToChar(key) - 97;
+			int cur = Utility.ConsoleInputToChar(key) - 'a';
 			if (cur < 0 || Inventory.Count <= cur)
 			{
 				Game.NormalDraw();
@@ -927,7 +927,7 @@ namespace MonoRogue
 			ShowItemList(useItems);
 
 			ConsoleKeyInfo key = Game.InputChar();
-			int num = Utility.ConsoleInputToChar(key) - 97;
+			int num = Utility.ConsoleInputToChar(key) - 'a';
 			if (num < 0 || useItems.Count <= num)
 			{
 				Game.NormalDraw();
@@ -963,7 +963,7 @@ namespace MonoRogue
 			ShowItemList(equipItems, "Select Item to Equip");
 
 			ConsoleKeyInfo key = Game.InputChar();
-			int num = Utility.ConsoleInputToChar(key) - 97;
+			int num = Utility.ConsoleInputToChar(key) - 'a';
 			if (num < 0 || equipItems.Count <= num)
 			{
 				Game.NormalDraw();
@@ -996,7 +996,7 @@ namespace MonoRogue
 			ShowItemList(equipItems, "Select Ring to Switch");
 
 			ConsoleKeyInfo key = Game.InputChar();
-			int num = Utility.ConsoleInputToChar(key) - 97;
+			int num = Utility.ConsoleInputToChar(key) - 'a';
 			if (num < 0 || equipItems.Count <= num)
 			{
 				Game.NormalDraw();
@@ -1018,7 +1018,7 @@ namespace MonoRogue
 			ShowItemList(equipItems, "Select Item to Quiver");
 
 			ConsoleKeyInfo key = Game.InputChar();
-			int num = Utility.ConsoleInputToChar(key) - 97;
+			int num = Utility.ConsoleInputToChar(key) - 'a';
 			if (num < 0 || equipItems.Count <= num)
 			{
 				Game.NormalDraw();
