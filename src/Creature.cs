@@ -789,32 +789,32 @@ namespace MonoRogue
 
 		private void InventoryDestruction(Attribute attr)
 		{
-			double v = 0;
+			double resistance = 0;
 			int chance = 30;
 			switch (attr)
 			{
 			case Attribute.Fire:
-				v = Status[CreatureStatus.ResFire];
+				resistance = Status[CreatureStatus.ResFire];
 				break;
 			case Attribute.Elec:
-				v = Status[CreatureStatus.ResElec];
+				resistance = Status[CreatureStatus.ResElec];
 				break;
 			case Attribute.Acid:
-				v = Status[CreatureStatus.ResAcid];
+				resistance = Status[CreatureStatus.ResAcid];
 				break;
 			case Attribute.Cold:
-				v = Status[CreatureStatus.ResCold];
+				resistance = Status[CreatureStatus.ResCold];
 				break;
 			}
-			if (v == 1)
+			if (resistance == 1)
 			{
 				chance /= 3;
 			}
-			if (v == 2)
+			if (resistance == 2)
 			{
 				chance /= 10;
 			}
-			if (v >= 3)
+			if (resistance >= 3)
 			{
 				chance = 0;
 			}
@@ -831,44 +831,44 @@ namespace MonoRogue
 
 		private void EquipDestruction(Attribute attr)
 		{
-			double v = 0;
+			double resistance = 0;
 			int chance = 20;
 			switch (attr)
 			{
 			case Attribute.Fire:
-				v = Status[CreatureStatus.ResFire];
+				resistance = Status[CreatureStatus.ResFire];
 				break;
 			case Attribute.Elec:
-				v = Status[CreatureStatus.ResElec];
+				resistance = Status[CreatureStatus.ResElec];
 				break;
 			case Attribute.Acid:
-				v = Status[CreatureStatus.ResAcid];
+				resistance = Status[CreatureStatus.ResAcid];
 				break;
 			case Attribute.Cold:
-				v = Status[CreatureStatus.ResCold];
+				resistance = Status[CreatureStatus.ResCold];
 				break;
 			case Attribute.Water:
 				chance = 50;
 				break;
 			}
-			if (v == 1)
+			if (resistance == 1)
 			{
 				chance /= 3;
 			}
-			if (v == 2)
+			if (resistance == 2)
 			{
 				chance /= 10;
 			}
-			if (v >= 3)
+			if (resistance >= 3)
 			{
 				chance = 0;
 			}
 
-			foreach (var v1 in ItemSlot)
+			foreach (var pair in ItemSlot)
 			{
-				if (v1.Value != null)
+				if (pair.Value != null)
 				{
-					Item it = v1.Value;
+					Item it = pair.Value;
 					int result = Rand.Dice(100);
 					if (result < chance)
 					{
