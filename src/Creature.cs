@@ -475,9 +475,9 @@ namespace MonoRogue
 			}
 		}
 
-		public virtual bool Move(int xdiff, int ydiff)
+		public virtual bool Move(int xdiff, int ydiff, bool teleport = false)
 		{
-			if (IsState(CreatureState.Confuse))
+			if (IsState(CreatureState.Confuse) && !teleport)
 			{
 				xdiff = Rand.Dice(3) - 2;
 				ydiff = Rand.Dice(3) - 2;
@@ -515,11 +515,11 @@ namespace MonoRogue
 		{
 			string attackerstr = attacker.Name;
 			string victimstr = Name;
-			if (attacker.IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && this.Type != CharacterType.Monster)
+			if (attacker.IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && !IsState(CreatureState.SeeInvisible) && this.Type != CharacterType.Monster)
 			{
 				attackerstr = "It";
 			}
-			if (IsState(CreatureState.Invisible) && attacker.Status[CreatureStatus.SeeInvisible] == 0)
+			if (IsState(CreatureState.Invisible) && attacker.Status[CreatureStatus.SeeInvisible] == 0 && !attacker.IsState(CreatureState.SeeInvisible))
 			{
 				victimstr = "It";
 			}
@@ -651,11 +651,11 @@ namespace MonoRogue
 			}
 			string attackerstr = attacker.Name;
 			string victimstr = Name;
-			if (attacker.IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && this.Type != CharacterType.Monster)
+			if (attacker.IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && !IsState(CreatureState.SeeInvisible) && this.Type != CharacterType.Monster)
 			{
 				attackerstr = "It";
 			}
-			if (IsState(CreatureState.Invisible) && attacker.Status[CreatureStatus.SeeInvisible] == 0)
+			if (IsState(CreatureState.Invisible) && attacker.Status[CreatureStatus.SeeInvisible] == 0 && !attacker.IsState(CreatureState.SeeInvisible))
 			{
 				victimstr = "It";
 			}
@@ -1278,7 +1278,7 @@ namespace MonoRogue
 			case CreatureState.Poison:
 				return CreatureStatus.T_Poison;
 			case CreatureState.SeeInvisible:
-				return CreatureStatus.SeeInvisible;
+				return CreatureStatus.T_SeeInvisible;
 			case CreatureState.Sleep:
 				return CreatureStatus.T_Sleep;
 			case CreatureState.Slow:

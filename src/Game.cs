@@ -53,7 +53,7 @@ namespace MonoRogue
 					{
 						i++;
 						var temp=str.Split(',');
-						Score.Add(temp[0]+":"+i.ToString(),temp[1]);
+						Score.Add(temp[0]+":"+i.ToString(),string.Join(",",temp,1,temp.Length-2));
 					}
 					sr.Close();
 					s.Close();
@@ -327,8 +327,8 @@ namespace MonoRogue
 
         static void  saveScore(long  score,string str)
         {
-            Score.Add(score.ToString("d16") + ":" + DateTime.Now,str);
             CurrentScore=score.ToString("d16") + ":" + DateTime.Now;
+            Score.Add(CurrentScore,str);
 
             Stream s = new FileStream("Score.txt", FileMode.Create);
             if (s != null)

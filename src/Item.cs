@@ -216,7 +216,7 @@ namespace MonoRogue
                         if(pair.Value.Name == this.Name){     
                             floor.Stack.Remove(this);
                             pair.Value._data[ItemStatus.Stacks]+= this._data[ItemStatus.Stacks];
-                            this.SetName();
+                            pair.Value.SetName();
                             return true;
                         }
                     }
@@ -226,7 +226,7 @@ namespace MonoRogue
                         {
                             floor.Stack.Remove(this);
                             item._data[ItemStatus.Stacks] += this._data[ItemStatus.Stacks];
-                            this.SetName();
+                            item.SetName();
                             return true;
                         }
                     }

@@ -435,15 +435,15 @@ namespace MonoRogue
 			Searching = false;
 		}
 
-		public override bool Move(int xdiff, int ydiff)
+		public override bool Move(int xdiff, int ydiff, bool teleport = false)
 		{
-			if (IsState(CreatureState.Confuse))
+			if (IsState(CreatureState.Confuse) && !teleport)
 			{
 				xdiff = Rand.Dice(3) - 2;
 				ydiff = Rand.Dice(3) - 2;
 			}
 			
-			bool move = base.Move(xdiff, ydiff);
+			bool move = base.Move(xdiff, ydiff, teleport);
 			CheckLight();
 			
 			if (!move)
@@ -1235,7 +1235,7 @@ namespace MonoRogue
 				floor.Remove(top);
 				Game.Remove(top);
 			}
-			Move(floor.X - X, floor.Y - Y);
+			Move(floor.X - X, floor.Y - Y, true);
 		}
 
 		public void CheckLight()
@@ -1248,7 +1248,7 @@ namespace MonoRogue
 					{
 						floor.LightOn();
 						if (floor.HasCreature && floor != UnderFoot && floor.CurrentDraw.Type == CharacterType.Monster && 
-							((Creature)floor.TopCharacter).IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0)
+							((Creature)floor.TopCharacter).IsState(CreatureState.Invisible) && Status[CreatureStatus.SeeInvisible] == 0 && !IsState(CreatureState.SeeInvisible))
 						{
 							floor.ApplyInvisible();
 						}

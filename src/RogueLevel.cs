@@ -192,6 +192,14 @@ namespace MonoRogue
 			{
 				count += this.VisitRoom(roomX, roomY + 1);
 			}
+			if(this.rooms[roomX, roomY].Connected[Direction.Left] == true)
+			{
+				count += this.VisitRoom(roomX - 1, roomY);
+			}
+			if(this.rooms[roomX, roomY].Connected[Direction.Up] == true)
+			{
+				count += this.VisitRoom(roomX, roomY - 1);
+			}
 			return count;
 		}
 

@@ -87,10 +87,9 @@ namespace MonoRogue
                 Game.SendMessage(target.ShowName + " resisted.");
                 return true;
             }
-            else
+            else if (TeleportSelf( target, 30))
             {
                 Game.SendMessage(target.ShowName + " teleported away.");
-                TeleportSelf( target, 30);
             }
 
             return true;
@@ -117,7 +116,7 @@ namespace MonoRogue
 
                     if (!f.HasCreature && !f.Terrain.Los_Block)
                     {
-                        user.Move(x - user.X, y - user.Y);
+                        user.Move(x - user.X, y - user.Y, true);
                         return true;
                     }
                 }

@@ -8,6 +8,7 @@ namespace MonoRogue
 			this.ShowName = "floor";
 			trueinfo = new DrawInfo('^',ConsoleColor.Red,ConsoleColor.Black,tilenum);
 			traptype = type;
+			Hidden = true;
 			switch(traptype)
 			{
 				case TrapType.Trap_Random:

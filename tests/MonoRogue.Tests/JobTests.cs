@@ -354,6 +354,7 @@ namespace MonoRogue.Tests
 			Player player = Driver.Start(13);
 			Level first = Driver.Level;
 			Driver.MoveTo(player, first.DownStair);
+			player.SetState(CreatureState.Confuse, 1000, true);
 			string screen = Driver.Keys(">");
 			Assert.Equal(2, Driver.Level.Depth);
 			Assert.Same(Driver.Level.UpStair, player.UnderFoot);
@@ -423,7 +424,7 @@ namespace MonoRogue.Tests
 		[Fact]
 		public void TheFloorSpawnsMonstersEvery30000()
 		{
-			Player player = Driver.Arena(15);
+			Player player = Driver.Arena(16);
 			player.Status[CreatureStatus.CurrentDodging] = 10000;
 			Driver.Keys(new string('.', 290));
 			Assert.True(Game.CurrentTime < 30000);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace MonoRogue.Tests
@@ -189,7 +190,7 @@ namespace MonoRogue.Tests
 				{ PotionName.PotionOfParalysis, (p, s) => s.Contains("hero feel paralyzed !") },
 				{ PotionName.PotionOfPoison, (p, s) => p.IsState(CreatureState.Poison) },
 				{ PotionName.PotionOfRestoreAbility, (p, s) => p.Status[CreatureStatus.Temp_Str] == 18 },
-				{ PotionName.PotionOfSeeInvisible, (p, s) => p.Status[CreatureStatus.SeeInvisible] > 0 },
+				{ PotionName.PotionOfSeeInvisible, (p, s) => p.IsState(CreatureState.SeeInvisible) },
 				{ PotionName.PotionOfSlow, (p, s) => p.IsState(CreatureState.Slow) },
 				{ PotionName.PotionOfWater, (p, s) => s.Contains("This tastes like water.") },
 			};
@@ -279,6 +280,19 @@ namespace MonoRogue.Tests
 				Driver.Keys("aat ");
 				Assert.True(check.Value(ogre, x), check.Key.ToString());
 			}
+
+			Player hero = Driver.Arena(39);
+			hero.Status[CreatureStatus.Temp_Int] = 3;
+			foreach (Floor floor in Driver.Floors.Where(f => f.X < 30 || f.X > 44 || f.Y < 7 || f.Y > 13))
+				floor.ChangeTerrain(Terrain.Create(TerrainType.Wall_Nodir));
+			Monster stuck = Driver.Spawn("ogre", 3, 0);
+			stuck.SetState(CreatureState.Sleep, 1000, true);
+			stuck.Status[CreatureStatus.Temp_Int] = 0;
+			Driver.Give(Item.Create(WandName.WandOfTeleport));
+			string stay = Driver.Keys("aat ");
+			Assert.Equal(hero.X + 3, stuck.X);
+			Assert.DoesNotContain("resisted", stay);
+			Assert.DoesNotContain("teleported away", stay);
 
 			Driver.Arena(39);
 			Monster target = Driver.Spawn("ogre", 3, 0);
@@ -394,6 +408,14 @@ namespace MonoRogue.Tests
 			Driver.Spawn("phantom", 1, 0);
 			Driver.Keys("..");
 			Assert.Same(apple, Driver.At(1, 0).CurrentDraw);
+
+			player = Driver.Arena(44);
+			player.Status[CreatureStatus.CurrentDodging] = 0;
+			Driver.Give(Item.Create(PotionName.PotionOfSeeInvisible));
+			Driver.Keys("aa ");
+			player.CalcurateEquipments();
+			Driver.Spawn("phantom", 1, 0);
+			Assert.Contains("phantom touches hero", Driver.Keys(".."));
 		}
 
 		[Fact]
@@ -403,6 +425,31 @@ namespace MonoRogue.Tests
 			Driver.Spawn("newt", -5, 2).SetState(CreatureState.Sleep, 1000, true);
 			Driver.Keys("L");
 			Assert.Equal(38, player.X);
+
+			player = Driver.Arena(45);
+			player.Status[CreatureStatus.Temp_Dex] = 0;
+			Driver.At(-3, 1).ChangeTerrain(new Trap(0, TrapType.Trap_Dart));
+			Driver.Keys("H");
+			Assert.Equal(31, player.X);
+		}
+
+		[Fact]
+		public void RoomsJoinedThroughLeftOrUpLinksAreReached()
+		{
+			Driver.Start(47);
+			var rooms = (Room[,])Driver.Level.GetType().GetField("rooms", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Driver.Level);
+			foreach (Room room in rooms)
+				foreach (Direction dir in room.Connected.Keys.ToList())
+					room.Connected[dir] = false;
+			int[] path = { 0, 0, 1, 0, 1, 1, 0, 1, 0, 2, 1, 2, 2, 2, 2, 1, 2, 0 };
+			for (int i = 0; i + 3 < path.Length; i += 2)
+			{
+				int dx = path[i + 2] - path[i], dy = path[i + 3] - path[i + 1];
+				rooms[path[i], path[i + 1]].Connected[Utility.DiffToDir(dx, dy)] = true;
+				rooms[path[i + 2], path[i + 3]].Connected[Utility.DiffToDir(-dx, -dy)] = true;
+			}
+			var allRoomConected = Driver.Level.GetType().GetMethod("AllRoomConected", BindingFlags.NonPublic | BindingFlags.Instance);
+			Assert.True((bool)allRoomConected.Invoke(Driver.Level, null));
 		}
 
 		[Fact]
@@ -433,10 +480,10 @@ namespace MonoRogue.Tests
 		[Fact]
 		public void ScoresAreListedHighestFirst()
 		{
-			File.WriteAllLines("Score.txt", new[] { "0000000000000020,old Level2 Warrior killed by jackal at 1F,x", "0000000000000500,best Level4 Warrior killed by ogre at 3F,x" });
+			File.WriteAllLines("Score.txt", new[] { "0000000000000020,old,bold Level2 Warrior killed by jackal at 1F,x", "0000000000000500,best Level4 Warrior killed by ogre at 3F,x" });
 			string screen = Driver.Main("hero\n    \x11Y  ");
 			int best = screen.IndexOf("   001 : 0000000000000500 : best");
-			int old = screen.IndexOf("   002 : 0000000000000020 : old");
+			int old = screen.IndexOf("   002 : 0000000000000020 : old,bold Level2 Warrior killed by jackal at 1F");
 			int now = screen.IndexOf(" * 003 : 0000000000000000 : hero");
 			Assert.True(0 <= best && best < old && old < now);
 			Assert.Equal(3, File.ReadAllLines("Score.txt").Length);
